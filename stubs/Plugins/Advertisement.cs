@@ -1,0 +1,49 @@
+// Stand-in for the engine's ads package (UnityEngine.Advertisements), not the plug-in: a plain ad
+// service that shows nothing. It is ready once initialised, and Show answers its callback at once.
+using System;
+
+namespace UnityEngine.Advertisements
+{
+    public enum ShowResult
+    {
+        Failed,
+        Skipped,
+        Finished
+    }
+
+    public class ShowOptions
+    {
+        public bool pause;
+        public Action<ShowResult> resultCallback;
+    }
+
+    public static class Advertisement
+    {
+        private static bool initialised;
+
+        public static bool isSupported
+        {
+            get { return true; }
+        }
+
+        public static void Initialize(string gameId, bool testMode)
+        {
+            initialised = true;
+        }
+
+        public static bool isReady()
+        {
+            return initialised;
+        }
+
+        // Nothing is shown. An ad asked for before Initialize fails, as a service that is not
+        // ready would answer; otherwise the ad counts as watched to the end.
+        public static void Show(string zone, ShowOptions options)
+        {
+            if (options != null && options.resultCallback != null)
+            {
+                options.resultCallback(initialised ? ShowResult.Finished : ShowResult.Failed);
+            }
+        }
+    }
+}
