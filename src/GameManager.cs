@@ -465,12 +465,12 @@ public class GameManager : MonoBehaviour
 				horseWaiting = true;
 				horseWaitSound = true;
                 gameResuming = true;
-                // Each of hour, minute and second is the whole elapsed span in that unit, not a
-                // component. For example, 90 seconds away gives hour 0, minute 1 and second 90,
-                // and each is subtracted from its own field of the saved time.
-                int hour = (int)(System.DateTime.Now - player.HorseLastFatigueSaveTime).TotalHours;
-                int minute = (int)(System.DateTime.Now - player.HorseLastFatigueSaveTime).TotalMinutes;
-                int second = (int)(System.DateTime.Now - player.HorseLastFatigueSaveTime).TotalSeconds;
+                // The time away is taken off once, by its hour, minute and second parts. For
+                // example, 90 seconds away gives hour 0, minute 1 and second 30, and each is
+                // subtracted from its own field of the saved time.
+                int hour = (System.DateTime.Now - player.HorseLastFatigueSaveTime).Hours;
+                int minute = (System.DateTime.Now - player.HorseLastFatigueSaveTime).Minutes;
+                int second = (System.DateTime.Now - player.HorseLastFatigueSaveTime).Seconds;
                 float savedHour = player.HorseLastFatigueTime.x - hour;
                 float savedMinute = player.HorseLastFatigueTime.y - minute;
                 float savedSecond = player.HorseLastFatigueTime.z - second;

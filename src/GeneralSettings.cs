@@ -52,11 +52,11 @@ public class GeneralSettings : MonoBehaviour
 
     public static void BuyItem()
     {
-
+        SA_Singleton<UM_InAppPurchaseManager>.instance.Purchase("noads");
     }
 
     public static void InitSdks()
     {
-
+        SA_Singleton<UM_InAppPurchaseManager>.instance.Init();
     }
 }

@@ -275,6 +275,7 @@ public class MarketManager : MonoBehaviour
         {
             return;
         }
+        player = prefManager.GetPlayer();
         if (data.key.Contains("horse"))
         {
             string str1 = data.key.Replace("horse", string.Empty);
@@ -296,6 +297,8 @@ public class MarketManager : MonoBehaviour
 
 
         }
+        prefManager.SetPlayer(player);
+        BuyControls();
     }
 
     void OnCloundInitAction(ISN_Result result)

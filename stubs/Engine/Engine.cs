@@ -164,7 +164,7 @@ namespace UnityEngine
         internal static void DestroyNow(Object obj)
         {
             GameObject go = obj as GameObject;
-            if (go == null)
+            if ((object)go == null)
             {
                 Component c = (Component)obj;
                 c.gameObject.components.Remove(c);
@@ -179,11 +179,10 @@ namespace UnityEngine
         static void Kill(Object obj)
         {
             obj.destroyed = true;
-            MonoBehaviour mb = obj as MonoBehaviour;
-            if (mb != null)
-                mb.coroutines.Clear();
+            if (obj is MonoBehaviour)
+                ((MonoBehaviour)obj).coroutines.Clear();
             GameObject go = obj as GameObject;
-            if (go == null)
+            if ((object)go == null)
                 return;
             objects.Remove(go);
             foreach (Component c in go.components)

@@ -94,7 +94,8 @@ namespace UnityEngine
             Errors.Clear();
             Log.Clear();
 
-            platform = RuntimePlatform.LinuxPlayer;
+            // The game runs on a phone.
+            platform = RuntimePlatform.Android;
             SystemLanguage language;
             string english = CultureInfo.CurrentUICulture.EnglishName.Split(' ')[0];
             systemLanguage = Enum.TryParse(english, out language) ? language : SystemLanguage.Unknown;

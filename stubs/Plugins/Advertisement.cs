@@ -21,9 +21,10 @@ namespace UnityEngine.Advertisements
     {
         private static bool initialised;
 
+        // The service serves the mobile platforms only.
         public static bool isSupported
         {
-            get { return true; }
+            get { return Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer; }
         }
 
         public static void Initialize(string gameId, bool testMode)

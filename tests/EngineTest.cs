@@ -1,0 +1,36 @@
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test starts from a machine that has just started: no objects, no saved keys, the game's
+// statics back at their start, and the example's scene builders registered.
+public abstract class EngineTest
+{
+    protected EngineTest()
+    {
+        EngineHost.Reset();
+        EngineHost.systemLanguage = SystemLanguage.English;
+        Scenes.EditorTest = false;
+        Scenes.Register();
+        GuiManager.marketindex = 0;
+        GameManager.usingTool5 = false;
+        UM_InAppPurchaseManager.paysPurchases = false;
+    }
+
+    protected static void Load(string scene)
+    {
+        EngineHost.LoadScene(scene);
+        EngineHost.Frame();
+    }
+
+    protected static T Manager<T>()
+    {
+        return GameObject.FindGameObjectWithTag("Manager").GetComponent<T>();
+    }
+
+    protected static Player SavedPlayer()
+    {
+        return Manager<PrefManager>().GetPlayer();
+    }
+}
