@@ -97,7 +97,8 @@ public static class Program
 
     static List<GameObject> Named(string name)
     {
-        List<GameObject> found = EngineHost.Objects.FindAll(go => go.name == name && go.activeInHierarchy);
+        // A space in an object's name is written as "_".
+        List<GameObject> found = EngineHost.Objects.FindAll(go => go.name == name.Replace('_', ' ') && go.activeInHierarchy);
         if (found.Count == 0)
             throw new ArgumentException("no active object named " + name);
         return found;
@@ -162,7 +163,9 @@ public static class Program
             return;
         GameManager game = manager.GetComponent<GameManager>();
         PanelUst hud = manager.GetComponent<GuiManager>()._PanelUst;
-        Console.WriteLine("  hud: time " + hud.time.text + ", cargo " + hud.txtCargoCount.text + ", fatigue " + hud.SliderYorgunluk.value.ToString("F0", CultureInfo.InvariantCulture));
+        Image sign = manager.GetComponent<GuiManager>()._PanelControls.imgYon;
+        Console.WriteLine("  hud: time " + hud.time.text + ", cargo " + hud.txtCargoCount.text + ", fatigue " + hud.SliderYorgunluk.value.ToString("F0", CultureInfo.InvariantCulture)
+            + (sign.gameObject.activeInHierarchy ? ", sign " + sign.sprite.name : ""));
         if (game.selectedHorse != null)
             Console.WriteLine("  horse " + game.selectedHorse.name + " at " + game.selectedHorse.transform.position
                 + ", power " + game.selectedHorse.GetComponent<Horse>().Power.ToString("F1", CultureInfo.InvariantCulture));
@@ -170,6 +173,9 @@ public static class Program
         Console.WriteLine("  sounds: " + string.Join(", ", audio.Where(a => a.isPlaying).Select(a => a.clip == null ? "?" : a.clip.name)));
         Console.WriteLine("  lamps " + (GameObject.Find("Point light").light.enabled ? "on" : "off")
             + ", quality " + QualitySettings.GetQualityLevel() + ", camera at " + Camera.main.transform.position);
+        GameObject cow = GameObject.Find("Cow"), dog = GameObject.Find("Dog");
+        Console.WriteLine("  world: cow " + cow.animation.playing + " at " + cow.transform.position + ", dog speed "
+            + dog.GetComponent<Animator>().GetFloat("Speed") + " at " + dog.transform.position + ", wheel at " + GameObject.Find("Wheel").transform.position);
         Gradient gradient = GameObject.Find("Title").GetComponent<Gradient>();
         List<UIVertex> quad = new List<UIVertex>();
         foreach (float y in new[] { 0f, 0f, 20f, 20f })
