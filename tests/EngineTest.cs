@@ -16,6 +16,9 @@ public abstract class EngineTest
         GuiManager.marketindex = 0;
         GameManager.usingTool5 = false;
         UM_InAppPurchaseManager.paysPurchases = false;
+        UnityEngine.Advertisements.Advertisement.initialised = false;
+        UnityEngine.Advertisements.Advertisement.adsShown = 0;
+        iCloudManager.store.Clear();
     }
 
     protected static void Load(string scene)

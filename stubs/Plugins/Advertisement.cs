@@ -19,7 +19,9 @@ namespace UnityEngine.Advertisements
 
     public static class Advertisement
     {
-        private static bool initialised;
+        // Internal, so that a test can start from a service that has not been set up.
+        internal static bool initialised;
+        internal static int adsShown;
 
         // The service serves the mobile platforms only.
         public static bool isSupported
@@ -41,6 +43,10 @@ namespace UnityEngine.Advertisements
         // ready would answer; otherwise the ad counts as watched to the end.
         public static void Show(string zone, ShowOptions options)
         {
+            if (initialised)
+            {
+                adsShown++;
+            }
             if (options != null && options.resultCallback != null)
             {
                 options.resultCallback(initialised ? ShowResult.Finished : ShowResult.Failed);

@@ -41,7 +41,7 @@ public class iCloudData
 
 public class iCloudManager : MonoBehaviour
 {
-    private static readonly Dictionary<string, string> store = new Dictionary<string, string>();
+    internal static readonly Dictionary<string, string> store = new Dictionary<string, string>();
 
     public event Action<ISN_Result> OnCloundInitAction;
     public event Action<iCloudData> OnCloudDataReceivedAction;
