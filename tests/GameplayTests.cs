@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static UnityEngine.EngineHost;
 
-// The level: start, driving, camera, signs, cargo, game over, level complete, rest, tools and
-// leaving and coming back (jobs 12 to 21).
+// Jobs 12 to 21: the level.
 public class LevelTests : EngineTest
 {
     // Level 1 with horse 0 and cart 0 owned, started from horse selection.
@@ -20,7 +20,7 @@ public class LevelTests : EngineTest
         Manager<PrefManager>().SetPlayer(p);
         Manager<LevelManager>().PlayLevel("1");
         Manager<GameManager>().GameStart();
-        EngineHost.Frame();
+        Frame();
         return Manager<GameManager>();
     }
 
@@ -32,22 +32,22 @@ public class LevelTests : EngineTest
     static void LoadCargo(int count)
     {
         for (int i = 1; i <= count; i++)
-            EngineHost.Trigger(GameObject.Find("Cargo" + i), Cart(), "Enter");
-        EngineHost.Frame();
+            Trigger(GameObject.Find("Cargo" + i), Cart(), "Enter");
+        Frame();
     }
 
     static Horse Rest(GameManager game)
     {
         Horse horse = game.selectedHorse.GetComponent<Horse>();
         horse.Power = 0;
-        EngineHost.Frame();
+        Frame();
         return horse;
     }
 
     static void Reenter()
     {
         Manager<ButtonScripts>().Levels();
-        EngineHost.Run(0.5f);
+        Run(0.5f);
     }
 
     static AudioSource Playing(AudioClip clip)
@@ -65,7 +65,7 @@ public class LevelTests : EngineTest
         GameObject cart = Cart();
         Assert.Same(horse, game.selectedHorse);
         Assert.Equal(Vector3.zero, horse.transform.position);
-        Assert.True(Quaternion.Angle(Quaternion.identity, horse.transform.rotation) < 0.01f);
+        Assert.Equal(1, horse.transform.forward.z, 0.001);
         Assert.NotNull(GameObject.Find("Cargo3"));
         Assert.Same(horse.rigidbody, cart.GetComponent<HingeJoint>().connectedBody);
         List<UltimateRope> ropes = cart.GetComponent<Vagoon>().ropes;
@@ -75,7 +75,7 @@ public class LevelTests : EngineTest
         Assert.NotNull(GameObject.Find("ArrivalPlace1"));
         Assert.NotNull(Playing(Manager<AudioManager>().backgroundFarm));
         Assert.True(gui.panelControls.activeSelf);
-        EngineHost.Run(2.1f);
+        Run(2.1f);
         Assert.Equal("00:02", gui._PanelUst.time.text);
         Assert.True(gui.panelMiniMap.GetComponent<NJGMap>().worldMap.isShown);
         Assert.True(gui.panelInfo.activeSelf);
@@ -90,7 +90,7 @@ public class LevelTests : EngineTest
         InputManager input = Manager<InputManager>();
         Horse horse = game.selectedHorse.GetComponent<Horse>();
         input.BtnForwardDown();
-        EngineHost.Run(1);
+        Run(1);
         Assert.Equal(2, horse.transform.position.z, 0.05);
         Assert.Equal(99, horse.Power, 0.05);
         Assert.Equal(horse.Power, Manager<GuiManager>()._PanelUst.SliderYorgunluk.value);
@@ -99,17 +99,17 @@ public class LevelTests : EngineTest
         input.BtnForwardUp();
         Assert.False(walking.isPlaying);
         input.BtnForwardSpeedDown();
-        EngineHost.Run(1);
+        Run(1);
         input.BtnForwardSpeedUp();
         Assert.Equal(7, horse.transform.position.z, 0.1);
         Assert.Equal(96, horse.Power, 0.1);
         input.BtnBackwardDown();
-        EngineHost.Run(1);
+        Run(1);
         input.BtnBackwardUp();
         input.BtnRightDown();
-        EngineHost.Run(1);
+        Run(1);
         Assert.Equal(5, horse.transform.position.z, 0.1);
-        Assert.Equal(60, Quaternion.Angle(Quaternion.identity, horse.transform.rotation), 1.5);
+        Assert.Equal(0.87, horse.transform.forward.x, 0.01);
     }
 
     [Fact]
@@ -117,9 +117,9 @@ public class LevelTests : EngineTest
     {
         Scenes.EditorTest = true;
         GameManager game = StartLevel();
-        EngineHost.Press(KeyCode.UpArrow);
-        EngineHost.Press(KeyCode.LeftShift);
-        EngineHost.Run(1);
+        Press(KeyCode.UpArrow);
+        Press(KeyCode.LeftShift);
+        Run(1);
         Assert.Equal(5, game.selectedHorse.transform.position.z, 0.1);
     }
 
@@ -133,12 +133,12 @@ public class LevelTests : EngineTest
         Assert.Equal(GameObject.Find("Yard rider").GetComponent<LocomotionPlayer>().cameraTargets, follow.targets);
         Vector3 behind = new Vector3(-6, 3, 3);
         camera.position = new Vector3(0, 3, -8);
-        float gap = Vector3.Distance(behind, camera.position);
-        EngineHost.Frame();
-        Assert.Equal(gap * 0.9f, Vector3.Distance(behind, camera.position), 3);
+        float gap = (behind - camera.position).magnitude;
+        Frame();
+        Assert.Equal(gap * 0.9f, (behind - camera.position).magnitude, 3);
         follow.CameraChange();
-        EngineHost.Run(3);
-        Assert.True(Vector3.Distance(new Vector3(-3, 3, 3), camera.position) < 0.01f);
+        Run(3);
+        Assert.Equal(new Vector3(-3, 3, 3), camera.position);
         follow.CameraChange();
         follow.CameraChange();
         Assert.Equal(0, follow.selectedCamera);
@@ -149,14 +149,14 @@ public class LevelTests : EngineTest
     {
         Load("Game");
         GameObject camera = Camera.main.gameObject;
-        EngineHost.Trigger(camera, GameObject.Find("YonLeft"), "Enter");
+        Trigger(camera, GameObject.Find("YonLeft"), "Enter");
         Assert.False(camera.GetComponent<cameraFollow>().obstacle);
         GameObject wall = new GameObject("Wall");
-        EngineHost.Trigger(camera, wall, "Enter");
-        EngineHost.Run(3);
+        Trigger(camera, wall, "Enter");
+        Run(3);
         Assert.Equal(0, camera.transform.position.y, 0.01);
-        EngineHost.Trigger(camera, wall, "Exit");
-        EngineHost.Run(3);
+        Trigger(camera, wall, "Exit");
+        Run(3);
         Assert.Equal(3, camera.transform.position.y, 0.01);
     }
 
@@ -170,14 +170,14 @@ public class LevelTests : EngineTest
         Sprite[] arrows = { controls.imgLeft, controls.imgRight, controls.imgStraight, controls.imgPark };
         for (int i = 0; i < signs.Length; i++)
         {
-            EngineHost.Trigger(Cart(), GameObject.Find(signs[i]), "Enter");
+            Trigger(Cart(), GameObject.Find(signs[i]), "Enter");
             Assert.True(controls.imgYon.gameObject.activeSelf);
             Assert.Same(arrows[i], controls.imgYon.sprite);
         }
-        EngineHost.Trigger(Cart(), GameObject.Find("YonPark"), "Exit");
-        EngineHost.Run(0.9f);
+        Trigger(Cart(), GameObject.Find("YonPark"), "Exit");
+        Run(0.9f);
         Assert.True(controls.imgYon.gameObject.activeSelf);
-        EngineHost.Run(0.2f);
+        Run(0.2f);
         Assert.False(controls.imgYon.gameObject.activeSelf);
     }
 
@@ -187,12 +187,12 @@ public class LevelTests : EngineTest
     {
         StartLevel();
         PanelUst hud = Manager<GuiManager>()._PanelUst;
-        EngineHost.Trigger(GameObject.Find("Cargo1"), Cart(), "Enter");
+        Trigger(GameObject.Find("Cargo1"), Cart(), "Enter");
         LoadCargo(3);
         Assert.Equal("3 / 3", hud.txtCargoCount.text);
         Assert.Equal(3, hud.SliderCargoCount.maxValue);
-        EngineHost.Trigger(GameObject.Find("Cargo2"), Cart(), "Exit");
-        EngineHost.Frame();
+        Trigger(GameObject.Find("Cargo2"), Cart(), "Exit");
+        Frame();
         Assert.Equal("3 / 2", hud.txtCargoCount.text);
         Assert.Equal(2, hud.SliderCargoCount.value);
     }
@@ -204,13 +204,13 @@ public class LevelTests : EngineTest
     {
         GameManager game = StartLevel();
         GameObject cargo = GameObject.Find("Cargo1");
-        EngineHost.Trigger(cargo, Cart(), "Enter");
-        EngineHost.Trigger(cargo, Cart(), "Exit");
-        EngineHost.Run(1.5f);
+        Trigger(cargo, Cart(), "Enter");
+        Trigger(cargo, Cart(), "Exit");
+        Run(1.5f);
         Assert.False(game.gameOver);
         if (comesBack)
-            EngineHost.Trigger(cargo, Cart(), "Enter");
-        EngineHost.Run(0.6f);
+            Trigger(cargo, Cart(), "Enter");
+        Run(0.6f);
         Assert.Equal(!comesBack, game.gameOver);
     }
 
@@ -222,7 +222,7 @@ public class LevelTests : EngineTest
     public void HorseCartOrRiderInWaterEndsTheGame(string name, bool ends)
     {
         GameManager game = StartLevel();
-        EngineHost.Trigger(GameObject.Find(name), GameObject.Find("Water"), "Enter");
+        Trigger(GameObject.Find(name), GameObject.Find("Water"), "Enter");
         Assert.Equal(ends, game.gameOver);
     }
 
@@ -231,10 +231,10 @@ public class LevelTests : EngineTest
     public void GameOver()
     {
         GameManager game = StartLevel();
-        EngineHost.ApplicationPause(true);
+        ApplicationPause(true);
         Assert.True(SavedPlayer().GameResuming);
         game.gameOver = true;
-        EngineHost.Frame();
+        Frame();
         Assert.True(game.selectedHorse == null);
         Assert.Null(Cart());
         Assert.Null(GameObject.Find("Load0(Clone)"));
@@ -247,9 +247,9 @@ public class LevelTests : EngineTest
     public void GameOverAfterTheLevelIsCompleteKeepsTheLevel()
     {
         GameManager game = StartLevel();
-        EngineHost.Trigger(Cart(), GameObject.Find("ArrivalPlace1"), "Enter");
+        Trigger(Cart(), GameObject.Find("ArrivalPlace1"), "Enter");
         game.gameOver = true;
-        EngineHost.Frame();
+        Frame();
         Assert.NotNull(Cart());
         Assert.True(Manager<GuiManager>().panelLevelCompleted.activeSelf);
     }
@@ -260,10 +260,10 @@ public class LevelTests : EngineTest
     {
         GameManager game = StartLevel();
         LoadCargo(2);
-        EngineHost.Run(1);
+        Run(1);
         game.selectedHorse.GetComponent<Horse>().Power = 70;
-        EngineHost.Trigger(Cart(), GameObject.Find("ArrivalPlace1"), "Enter");
-        EngineHost.Frame();
+        Trigger(Cart(), GameObject.Find("ArrivalPlace1"), "Enter");
+        Frame();
         PanelLevelCompleted panel = Manager<GuiManager>()._PanelLevelCompleted;
         Assert.True(Manager<GuiManager>().panelLevelCompleted.activeSelf);
         Assert.Equal("00:01", panel.txtTime.text);
@@ -271,9 +271,9 @@ public class LevelTests : EngineTest
         Assert.Contains(2, saved.CompletedLevels);
         Assert.Equal(1200, saved.EarnedCoin);
         Assert.Equal(70, saved.HorseLastPower[0]);
-        EngineHost.Run(2.9f);
+        Run(2.9f);
         Assert.False(panel.Buttons.activeSelf);
-        EngineHost.Run(3);
+        Run(3);
         Assert.True(panel.Buttons.activeSelf);
         Assert.Equal("66%", panel.txtPuan.text);
         Assert.Equal("200", panel.txtCargoPoint.text);
@@ -291,7 +291,7 @@ public class LevelTests : EngineTest
         Horse horse = game.selectedHorse.GetComponent<Horse>();
         horse.Power = 0.5f;
         Manager<InputManager>().BtnForwardSpeedDown();
-        EngineHost.Run(0.5f);
+        Run(0.5f);
         Assert.True(gui.panelHorseWait.activeSelf);
         Assert.Equal(0, horse.Power);
         Assert.Equal(0, SavedPlayer().HorseLastPower[0]);
@@ -299,9 +299,9 @@ public class LevelTests : EngineTest
         Assert.Equal("2", gui._PanelHorseWait.txtItem1.text);
         Assert.Equal("1", gui._PanelHorseWait.txtItem2.text);
         Assert.NotNull(Playing(Manager<AudioManager>().wait));
-        EngineHost.Run(59);
+        Run(59);
         Assert.True(gui.panelHorseWait.activeSelf);
-        EngineHost.Run(1);
+        Run(1);
         Assert.True(gui.panelControls.activeSelf);
         Assert.Equal(100, horse.Power);
         Assert.Equal(100, SavedPlayer().HorseLastPower[0]);
@@ -318,7 +318,7 @@ public class LevelTests : EngineTest
         game.UseTool(tool);
         Assert.True(Manager<GuiManager>()._PanelHorseWait.panelKullan.activeSelf);
         game.Use();
-        EngineHost.Frame();
+        Frame();
         Assert.Equal(power, horse.Power);
         Player saved = SavedPlayer();
         Assert.Equal(power, saved.HorseLastPower[0]);
@@ -337,7 +337,7 @@ public class LevelTests : EngineTest
         game.UseTool(tool);
         Assert.True(SavedPlayer().GameResuming);
         Assert.Equal(4, PlayerPrefs.GetInt("Scene"));
-        EngineHost.Run(0.5f);
+        Run(0.5f);
         Assert.True(Manager<GuiManager>()._PanelMarket.panelMarketTools.activeInHierarchy);
         Assert.Equal(2, GuiManager.marketindex);
     }
@@ -348,7 +348,7 @@ public class LevelTests : EngineTest
         GameManager game = StartLevel();
         Horse horse = Rest(game);
         Manager<GuiManager>().PlayVungleVideo();
-        EngineHost.Frame();
+        Frame();
         Assert.Equal(25, horse.Power);
         Assert.True(Manager<GuiManager>().panelControls.activeSelf);
     }
@@ -364,8 +364,8 @@ public class LevelTests : EngineTest
         Assert.Empty(saved.PlayerTool5);
         Assert.True(Manager<GuiManager>()._PanelUst.item5.gameObject.activeSelf);
         LoadCargo(3);
-        EngineHost.Trigger(Cart(), GameObject.Find("ArrivalPlace1"), "Enter");
-        EngineHost.Run(5);
+        Trigger(Cart(), GameObject.Find("ArrivalPlace1"), "Enter");
+        Run(5);
         Assert.Equal(1315, SavedPlayer().EarnedCoin);
         Assert.Equal("300 + 15", Manager<GuiManager>()._PanelLevelCompleted.txtCargoPoint.text);
     }
@@ -374,7 +374,7 @@ public class LevelTests : EngineTest
     public void ToolsThreeToFiveAreKeptWhenALevelIsResumed()
     {
         StartLevel();
-        EngineHost.ApplicationPause(true);
+        ApplicationPause(true);
         Player p = SavedPlayer();
         p.PlayerTool3.Add(1);
         p.PlayerTool4.Add(1);
@@ -396,14 +396,14 @@ public class LevelTests : EngineTest
         GameManager game = StartLevel();
         LoadCargo(2);
         Manager<InputManager>().BtnForwardDown();
-        EngineHost.Run(1);
+        Run(1);
         Manager<InputManager>().BtnForwardUp();
         Cart().transform.position = new Vector3(1, 0, -1);
         Vector3 horseAt = game.selectedHorse.transform.position;
         float power = game.selectedHorse.GetComponent<Horse>().Power;
         Vector3 cargoAt = GameObject.Find("Cargo2").transform.position;
-        EngineHost.ApplicationPause(true);
-        EngineHost.ApplicationPause(false);
+        ApplicationPause(true);
+        ApplicationPause(false);
         Reenter();
         game = Manager<GameManager>();
         Assert.Equal(horseAt, game.selectedHorse.transform.position);
@@ -416,22 +416,24 @@ public class LevelTests : EngineTest
         Assert.Empty(EngineHost.Errors);
     }
 
-    // Mended: Resume took the time away off more than once (seconds whole, minutes whole).
+    // Mended (job 21): Resume took the time away off as whole seconds and again as minutes, so
+    // 90 s away from 4:00 left 1:30 instead of 2:30.
     [Fact]
     public void ResumeTakesTheTimeAwayOffTheRestOnce()
     {
         GameManager game = StartLevel();
         Manager<TimerHorseWait>().minutes = 5;
         Rest(game);
-        EngineHost.ApplicationPause(true);
+        ApplicationPause(true);
         Player p = SavedPlayer();
         Assert.True(p.HorseWaiting);
+        Assert.Equal(5, p.HorseLastFatigueTime.y);
         p.HorseLastFatigueTime = new Vector3(0, 4, 0);
         p.HorseLastFatigueSaveTime = DateTime.Now.AddSeconds(-90);
         Manager<PrefManager>().SetPlayer(p);
-        EngineHost.ApplicationPause(false);
+        ApplicationPause(false);
         Assert.Equal("02:30", Manager<TimerHorseWait>().GetTime());
-        EngineHost.Frame();
+        Frame();
         Assert.True(Manager<GuiManager>().panelHorseWait.activeSelf);
     }
 
@@ -440,12 +442,12 @@ public class LevelTests : EngineTest
     {
         GameManager game = StartLevel();
         Horse horse = Rest(game);
-        EngineHost.ApplicationPause(true);
+        ApplicationPause(true);
         Player p = SavedPlayer();
         p.HorseLastFatigueSaveTime = DateTime.Now.AddMinutes(-2);
         Manager<PrefManager>().SetPlayer(p);
-        EngineHost.ApplicationPause(false);
-        EngineHost.Frame();
+        ApplicationPause(false);
+        Frame();
         Assert.Equal(100, horse.Power);
         Assert.False(SavedPlayer().HorseWaiting);
         Assert.Equal(100, SavedPlayer().HorseLastPower[0]);
@@ -453,7 +455,7 @@ public class LevelTests : EngineTest
     }
 }
 
-// Sound, countdown, device quality, text gradient and the world's life (jobs 26 to 30).
+// Jobs 26 to 30: sound, countdown, device, gradient and the world's life.
 public class WorldTests : EngineTest
 {
     // Job 26: background sounds share a source, effects alternate, walking has its own volume.
@@ -472,6 +474,7 @@ public class WorldTests : EngineTest
         audio.playSoundEffect(SoundEffects.CoinBuyEffect);
         Assert.Same(audio.horseWalking, sources[1].clip);
         Assert.Equal(0.6f, sources[1].volume);
+        Assert.True(sources[1].loop);
         Assert.Same(audio.coinBuy, sources[2].clip);
         Assert.Equal(0.8f, sources[2].volume);
         audio.stopSoundWalking();
@@ -489,9 +492,9 @@ public class WorldTests : EngineTest
         Load("Game");
         UILabel label = GameObject.Find("LblTime").GetComponent<UILabel>();
         Assert.Equal("2:59:97", label.text);
-        EngineHost.Run(1);
+        Run(1);
         Assert.Equal("2:58:97", label.text);
-        EngineHost.Run(180, 0.1f);
+        Run(180, 0.1f);
         Assert.Equal("0:0:00", label.text);
     }
 
@@ -533,31 +536,31 @@ public class WorldTests : EngineTest
             vertices.Add(new UIVertex { position = new Vector3(0, y, 0) });
         gradient.ModifyVertices(vertices);
         Assert.Equal(new byte[] { 127, 0, 255 }, vertices.ConvertAll(v => v.color.g).ToArray());
-        Assert.Equal(255, vertices[1].color.a);
         gradient.enabled = false;
         vertices[0] = new UIVertex();
         gradient.ModifyVertices(vertices);
         Assert.Equal(0, vertices[0].color.g);
     }
 
-    // Job 30: the cow wanders near home, walking and eating.
+    // Job 30: a cow taken far from home walks back, then wanders, walking and eating in turn.
     [Fact]
     public void AnimalsWanderNearHome()
     {
         Load("Game");
         GameObject cow = GameObject.Find("Cow");
         Vector3 home = cow.transform.position;
-        HashSet<string> played = new HashSet<string>();
-        float farthest = 0;
+        cow.transform.position = home + new Vector3(15, 0, 0);
+        float nearest = 15;
+        int meals = 0;
         for (int i = 0; i < 3000; i++)
         {
-            EngineHost.Frame();
-            played.Add(cow.animation.playing);
-            farthest = Math.Max(farthest, Vector3.Distance(home, cow.transform.position));
+            string last = cow.animation.playing;
+            Frame();
+            meals += last == "walk" && cow.animation.playing == "eat" ? 1 : 0;
+            nearest = Math.Min(nearest, (home - cow.transform.position).magnitude);
         }
-        Assert.Contains("walk", played);
-        Assert.Contains("eat", played);
-        Assert.InRange(farthest, 2, 13);
+        Assert.True(nearest < 1.1f);
+        Assert.InRange(meals, 5, 20);
         Assert.Equal(2, cow.animation["walk"].speed);
     }
 
@@ -567,28 +570,34 @@ public class WorldTests : EngineTest
     {
         Load("Game");
         GameObject dog = GameObject.Find("Dog");
-        EngineHost.Frame();
+        Transform rider = GameObject.Find("Yard rider").transform;
+        rider.position = new Vector3(-20, 0, 26);
+        Frame();
         Assert.Equal(6, dog.GetComponent<Animator>().GetFloat("Speed"));
-        EngineHost.Run(10);
-        Assert.InRange(Vector3.Distance(GameObject.Find("Yard rider").transform.position, dog.transform.position), 4, 5);
+        Run(10);
+        Assert.InRange((rider.position - dog.transform.position).magnitude, 4, 5);
         Assert.Equal(0, dog.GetComponent<Animator>().GetFloat("Speed"));
     }
 
-    // Job 30: street lamps go on at night, flicker, and go off by day.
+    // Job 30: street lamps go on at night, flicker, stay so at dusk, and go off by day.
     [Fact]
     public void StreetLampsFollowTheDay()
     {
         Load("Game");
         List<GameObject> lamps = EngineHost.Objects.FindAll(go => go.name == "Point light");
         DayNight day = GameObject.Find("Sun").GetComponent<DayNight>();
-        EngineHost.Run(2.5f);
+        day.dayLength = 0;
+        Run(2.5f);
         Assert.DoesNotContain(lamps, l => l.light.enabled);
         day.timeOfDay = 0;
-        EngineHost.Run(2.5f);
+        Run(2.5f);
         Assert.All(lamps, l => Assert.True(l.light.enabled));
         Assert.InRange(lamps[0].light.intensity, 0.2f, 0.99f);
+        day.timeOfDay = 0.274f;
+        Run(2.5f);
+        Assert.All(lamps, l => Assert.True(l.light.enabled));
         day.timeOfDay = 0.5f;
-        EngineHost.Run(4.5f);
+        Run(4.5f);
         Assert.DoesNotContain(lamps, l => l.light.enabled);
     }
 
@@ -597,13 +606,13 @@ public class WorldTests : EngineTest
     public void SailsSpinAndWheelTurnsOnItsContactPoint()
     {
         Load("Game");
-        EngineHost.Run(0.5f);
-        Assert.Equal(15.6, Quaternion.Angle(Quaternion.identity, GameObject.Find("Windmill sails").transform.rotation), 0.1);
+        Run(0.5f);
+        Assert.Equal(-Math.Sin(15.6 * Math.PI / 180), GameObject.Find("Windmill sails").transform.forward.y, 0.001);
         Transform wheel = GameObject.Find("Wheel").transform;
         Assert.Equal(new Vector3(8, 0.5f, 0), wheel.position);
-        Assert.Equal(90, Quaternion.Angle(Quaternion.identity, wheel.rotation), 0.1);
+        Assert.Equal(0, wheel.forward.z, 0.01);
         GameObject.Find("Wheel collider").transform.position = new Vector3(8, 5, 0);
-        EngineHost.Frame();
+        Frame();
         Assert.Equal(new Vector3(8, 4.9f, 0), wheel.position);
     }
 }

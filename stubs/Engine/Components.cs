@@ -125,7 +125,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point;
-        public float distance;
     }
 
     public static class Physics
@@ -140,7 +139,6 @@ namespace UnityEngine
             if (distance > maxDistance)
                 return false;
             hitInfo.point = origin + d * distance;
-            hitInfo.distance = distance;
             return true;
         }
     }

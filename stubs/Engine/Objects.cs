@@ -251,7 +251,6 @@ namespace UnityEngine
 
         public Transform parent { get { return parentValue; } set { SetParent(value); } }
         public Transform root { get { return parentValue == null ? this : parentValue.root; } }
-        public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
@@ -282,7 +281,6 @@ namespace UnityEngine
 
         public Vector3 forward { get { return rotation * Vector3.forward; } }
         public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
 
         public Vector3 TransformPoint(Vector3 p) { return position + rotation * p; }
         public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }

@@ -95,7 +95,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, Escape, Space, Return, LeftShift, E, W, A, S, D, UpArrow, DownArrow, LeftArrow, RightArrow
+        None, Escape, Space, LeftShift, E, W, A, S, D, UpArrow, DownArrow, LeftArrow, RightArrow
     }
 
     public static class Input
