@@ -158,8 +158,12 @@ public static class Program
             if (root.name == "LblTime")
                 ShowTexts(root);
         }
+        GameObject dog = GameObject.Find("Dog");
+        if (dog != null)
+            Console.WriteLine("  yard: dog speed " + dog.GetComponent<Animator>().GetFloat("Speed") + " at " + dog.transform.position
+                + ", rider at " + GameObject.Find("Yard rider").transform.position + ", camera at " + Camera.main.transform.position);
         GameObject manager = GameObject.FindGameObjectWithTag("Manager");
-        if (manager == null)
+        if (manager == null || !manager.GetComponent<GameManager>().enabled)
             return;
         GameManager game = manager.GetComponent<GameManager>();
         PanelUst hud = manager.GetComponent<GuiManager>()._PanelUst;
@@ -173,9 +177,8 @@ public static class Program
         Console.WriteLine("  sounds: " + string.Join(", ", audio.Where(a => a.isPlaying).Select(a => a.clip == null ? "?" : a.clip.name)));
         Console.WriteLine("  lamps " + (GameObject.Find("Point light").light.enabled ? "on" : "off")
             + ", quality " + QualitySettings.GetQualityLevel() + ", camera at " + Camera.main.transform.position);
-        GameObject cow = GameObject.Find("Cow"), dog = GameObject.Find("Dog");
-        Console.WriteLine("  world: cow " + cow.animation.playing + " at " + cow.transform.position + ", dog speed "
-            + dog.GetComponent<Animator>().GetFloat("Speed") + " at " + dog.transform.position + ", wheel at " + GameObject.Find("Wheel").transform.position);
+        GameObject cow = GameObject.Find("Cow");
+        Console.WriteLine("  world: cow " + cow.animation.playing + " at " + cow.transform.position + ", wheel at " + GameObject.Find("Wheel").transform.position);
         Gradient gradient = GameObject.Find("Title").GetComponent<Gradient>();
         List<UIVertex> quad = new List<UIVertex>();
         foreach (float y in new[] { 0f, 0f, 20f, 20f })

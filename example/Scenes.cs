@@ -25,6 +25,27 @@ public static class Scenes
         EngineHost.RegisterScene("Loader", BuildLoader);
         EngineHost.RegisterScene("Farm", () => Add("Farm house", null));
         EngineHost.RegisterScene("Mill", () => Add("Mill", null).AddComponent<Samoflange>());
+        EngineHost.RegisterScene("Yard", BuildYard);
+    }
+
+    // A rider on foot in the yard: Backup gives the camera his targets, and the dog follows him.
+    // The manager's GameManager only answers the camera, so it stays disabled.
+    static void BuildYard()
+    {
+        Add("Manager", null, "Manager").AddComponent<GameManager>().enabled = false;
+        GameObject camera = Add("Main Camera", null, "MainCamera");
+        camera.AddComponent<Camera>();
+        camera.AddComponent<cameraFollow>().targets = new List<Transform>();
+        camera.transform.position = new Vector3(0, 3, -8);
+        GameObject rider = Add("Yard rider", null, "Player");
+        rider.transform.position = new Vector3(-6, 0, 6);
+        AddCameraTargets(rider.AddComponent<LocomotionPlayer>());
+        Add("Backup", null).AddComponent<Backup>();
+        GameObject dog = Add("Dog", null);
+        dog.transform.position = new Vector3(-20, 0, 6);
+        dog.AddComponent<Animator>();
+        dog.AddComponent<CharacterController>();
+        dog.AddComponent<DogControl>();
     }
 
     static GameObject Add(string name, GameObject parent, string tag = "Untagged")
@@ -320,16 +341,6 @@ public static class Scenes
             lamp.AddComponent<LightFlickering>().smooth = 5;
         }
 
-        // The rider on foot in the yard, whom the dog follows and the camera watches at first.
-        GameObject yardRider = Add("Yard rider", null, "Player");
-        yardRider.transform.position = new Vector3(-6, 0, 6);
-        AddCameraTargets(yardRider.AddComponent<LocomotionPlayer>());
-        Add("Backup", null).AddComponent<Backup>();
-        GameObject dog = Add("Dog", null);
-        dog.transform.position = new Vector3(-20, 0, 6);
-        dog.AddComponent<Animator>();
-        dog.AddComponent<CharacterController>();
-        dog.AddComponent<DogControl>();
         string[] animals = { "Cow", "Sheep" };
         for (int i = 0; i < animals.Length; i++)
         {

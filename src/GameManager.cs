@@ -163,12 +163,14 @@ public class GameManager : MonoBehaviour
 			vehicle = (GameObject) Instantiate(vehiclePrefabs[player.SelectedCart].VehiclePrefab, player.LastCartPosition, player.LastCartRotation);
 			selectedVagoon = vehicle.GetComponent< Vagoon > ();
 			
+			// The rebuilt pieces are held under one object, so a game over removes them all.
+			cargo = new GameObject("Cargo");
 			int j = 0;
 				foreach (Vector3 pos in player.LastCargoPositions)
 				{				
 					// LastCargoRotations is indexed in step with LastCargoPositions; Pause fills
 					// both from the same loop, so they have the same length.
-					GameObject cargo = (GameObject) Instantiate(OneCargoPrefab, pos, player.LastCargoRotations[j]);					
+					((GameObject) Instantiate(OneCargoPrefab, pos, player.LastCargoRotations[j])).transform.parent = cargo.transform;
 					j++;
 				}
 		}
@@ -348,7 +350,7 @@ public class GameManager : MonoBehaviour
 			
 				// Coin counters step by 10. Since every amount is a multiple of 100, the final
 				// step lands on the exact value. The tool 5 bonus, however, may not be a multiple
-				// of 10, so the total counter can stop below it.
+				// of 10, so the total is set to its exact value after its counter.
 				for (int i = 0; i <= CalculateCoinEarned(); i+=10)
 				{
 						yield return new WaitForSeconds(0.001f);
@@ -370,6 +372,7 @@ public class GameManager : MonoBehaviour
 						yield return new WaitForSeconds(0.001f);
 						guiManager._PanelLevelCompleted.txtTotalPoint.text = i.ToString();
 				}
+				guiManager._PanelLevelCompleted.txtTotalPoint.text = CalculateCoinTotal().ToString();
 			
 		
 		}

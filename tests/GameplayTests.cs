@@ -127,7 +127,7 @@ public class LevelTests : EngineTest
     [Fact]
     public void CameraFollowsTheSelectedTarget()
     {
-        Load("Game");
+        Load("Yard");
         cameraFollow follow = Camera.main.GetComponent<cameraFollow>();
         Transform camera = Camera.main.transform;
         Assert.Equal(GameObject.Find("Yard rider").GetComponent<LocomotionPlayer>().cameraTargets, follow.targets);
@@ -147,9 +147,11 @@ public class LevelTests : EngineTest
     [Fact]
     public void ObstacleLowersTheCameraButSignsDoNot()
     {
-        Load("Game");
+        Load("Yard");
         GameObject camera = Camera.main.gameObject;
-        Trigger(camera, GameObject.Find("YonLeft"), "Enter");
+        GameObject sign = new GameObject("Sign");
+        sign.tag = "Yon";
+        Trigger(camera, sign, "Enter");
         Assert.False(camera.GetComponent<cameraFollow>().obstacle);
         GameObject wall = new GameObject("Wall");
         Trigger(camera, wall, "Enter");
@@ -241,6 +243,19 @@ public class LevelTests : EngineTest
         Assert.True(Manager<GuiManager>().panelGameOver.activeSelf);
         Assert.NotNull(Playing(Manager<AudioManager>().gameOver));
         Assert.False(SavedPlayer().GameResuming);
+    }
+
+    [Fact]
+    public void GameOverAfterComingBackRemovesTheRebuiltCargo()
+    {
+        StartLevel();
+        LoadCargo(2);
+        ApplicationPause(true);
+        Reenter();
+        Assert.Equal(2, EngineHost.Objects.FindAll(go => go.name == "Cargo(Clone)").Count);
+        Manager<GameManager>().gameOver = true;
+        Frame();
+        Assert.Empty(EngineHost.Objects.FindAll(go => go.name == "Cargo(Clone)"));
     }
 
     [Fact]
@@ -365,9 +380,10 @@ public class LevelTests : EngineTest
         Assert.True(Manager<GuiManager>()._PanelUst.item5.gameObject.activeSelf);
         LoadCargo(3);
         Trigger(Cart(), GameObject.Find("ArrivalPlace1"), "Enter");
-        Run(5);
+        Run(6);
         Assert.Equal(1315, SavedPlayer().EarnedCoin);
         Assert.Equal("300 + 15", Manager<GuiManager>()._PanelLevelCompleted.txtCargoPoint.text);
+        Assert.Equal("315", Manager<GuiManager>()._PanelLevelCompleted.txtTotalPoint.text);
     }
 
     [Fact]
@@ -568,7 +584,7 @@ public class WorldTests : EngineTest
     [Fact]
     public void DogFollowsTheRider()
     {
-        Load("Game");
+        Load("Yard");
         GameObject dog = GameObject.Find("Dog");
         Transform rider = GameObject.Find("Yard rider").transform;
         rider.position = new Vector3(-20, 0, 26);
