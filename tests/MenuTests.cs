@@ -165,7 +165,7 @@ public class MainMenuTests : MenuTest
         Assert.False(answer.isSuccess);
     }
 
-    // Job 7: Watch an ad from the menu (the ad stand-in leaves no trace of a shown ad)
+    // Job 7: Watch an ad from the menu
     [Fact]
     public void WatchAnAdFromTheMenu()
     {
