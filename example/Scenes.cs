@@ -33,10 +33,7 @@ public static class Scenes
     static void BuildYard()
     {
         Add("Manager", null, "Manager").AddComponent<GameManager>().enabled = false;
-        GameObject camera = Add("Main Camera", null, "MainCamera");
-        camera.AddComponent<Camera>();
-        camera.AddComponent<cameraFollow>().targets = new List<Transform>();
-        camera.transform.position = new Vector3(0, 3, -8);
+        AddCamera();
         GameObject rider = Add("Yard rider", null, "Player");
         rider.transform.position = new Vector3(-6, 0, 6);
         AddCameraTargets(rider.AddComponent<LocomotionPlayer>());
@@ -55,6 +52,15 @@ public static class Scenes
         if (parent != null)
             go.transform.SetParent(parent.transform);
         return go;
+    }
+
+    static GameObject AddCamera()
+    {
+        GameObject camera = Add("Main Camera", null, "MainCamera");
+        camera.AddComponent<Camera>();
+        camera.AddComponent<cameraFollow>().targets = new List<Transform>();
+        camera.transform.position = new Vector3(0, 3, -8);
+        return camera;
     }
 
     static T Add<T>(string name, GameObject parent) where T : Component
@@ -145,14 +151,11 @@ public static class Scenes
         manager.AddComponent<MarketManager>();
         manager.AddComponent<GameScene>();
 
-        GameObject camera = Add("Main Camera", null, "MainCamera");
-        camera.AddComponent<Camera>();
+        GameObject camera = AddCamera();
         for (int i = 0; i < 3; i++)
             camera.AddComponent<AudioSource>();
-        camera.AddComponent<cameraFollow>().targets = new List<Transform>();
         camera.AddComponent<DeviceControl>();
         camera.AddComponent<AmplifyColorEffect>();
-        camera.transform.position = new Vector3(0, 3, -8);
 
         AddLoadingScreen();
         BuildPanels(gui, levels);
