@@ -43,7 +43,6 @@ namespace UnityEngine
         {
             return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
         }
-        public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
         {
             t = Mathf.Clamp01(t);
@@ -124,6 +123,7 @@ namespace UnityEngine
             }
             return Normalize(q);
         }
+
         public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
 
         static Quaternion Normalize(Quaternion q)
@@ -150,12 +150,6 @@ namespace UnityEngine
                 wb = (float)Math.Sin(t * angle) / sin;
             }
             return Normalize(new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb));
-        }
-
-        public static float Angle(Quaternion a, Quaternion b)
-        {
-            float dot = Math.Min(Math.Abs(a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w), 1f);
-            return (float)Math.Acos(dot) * 2 * Mathf.Rad2Deg;
         }
 
         public static Quaternion operator *(Quaternion a, Quaternion b)
