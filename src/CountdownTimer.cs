@@ -71,7 +71,8 @@ public class CountdownTimer : MonoBehaviour
     {
         // Example: 2.5 minutes gives 2.5 * 60 * 100 = 15000 hundredths.
         m_totalmiliseconds = p_startingTime * 60 * 100;
-        m_mins = p_startingTime;
+        m_mins = Mathf.FloorToInt(p_startingTime);
+        m_seconds = Mathf.RoundToInt((p_startingTime - m_mins) * 60);
         m_startTimer = true;
     }
 

@@ -54,13 +54,13 @@ public class DogControl : MonoBehaviour {
 
 	void Idle () 
 	{
-		// Moving only acts while idling is false, and once set here idling stays true.
+		// The dog stands while the player is over 30 units away, and follows again once he is back.
 		speed = 0;
+		idling = (Player.transform.position - transform.position).magnitude > 30;
 		if(idling == false)
 		{
 			state = State.Follow;
 		}
-		idling = true;
 	}
 
 	void Follow () 

@@ -119,7 +119,6 @@ public class FSM : MonoBehaviour {
 	void BackHome() 
 	{
 		speed = 2f;
-		Moving();
 		target = homePosition;
 		Moving();
 		

@@ -120,6 +120,7 @@ public class GameManager : MonoBehaviour
 				selectedHorse.GetComponent<Horse > ().Power = 100;
 				player = prefManager.GetPlayer();
 				player.HorseLastPower[selectedHorseInt] = 100;
+				player.HorseWaiting = false;
 				prefManager.SetPlayer( player);
 			}
         }

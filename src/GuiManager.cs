@@ -95,10 +95,11 @@ public class GuiManager : MonoBehaviour
         {
             ShowOptions options = new ShowOptions();
             options.pause = true;
-            // The callback ignores the result, so a skipped or failed video still grants tool 3.
+            // Tool 3 is granted only for a video watched to the end.
             options.resultCallback = result =>
             {
-                gameManager.UseTool(3);
+                if (result == ShowResult.Finished)
+                    gameManager.UseTool(3);
             };
 
             Advertisement.Show(UnityAd.ZONE_OTHER_SCENE, options);

@@ -23,7 +23,7 @@ public class SplashFirst : MonoBehaviour
                 }
             });
         }
-        else if (Time.time > 8 && showed)
+        else if (Time.time > 8)
         {
             Application.LoadLevel("_SplashScreen");
         }

@@ -54,7 +54,7 @@ public class cameraFollow : MonoBehaviour {
                 Quaternion wantedRotation = Quaternion.LookRotation(targets[selectedCamera].position - transform.position, targets[selectedCamera].up);
                 transform.rotation = Quaternion.Slerp(transform.rotation, wantedRotation, Time.deltaTime * rotationDamping);
             }
-            else transform.LookAt(targets[selectedCamera], -targets[selectedCamera].up);
+            else transform.LookAt(targets[selectedCamera], targets[selectedCamera].up);
         }
     }
 

@@ -18,6 +18,8 @@ public abstract class EngineTest
         UM_InAppPurchaseManager.paysPurchases = false;
         UnityEngine.Advertisements.Advertisement.initialised = false;
         UnityEngine.Advertisements.Advertisement.adsShown = 0;
+        UnityEngine.Advertisements.Advertisement.noFill = false;
+        UnityEngine.Advertisements.Advertisement.answer = UnityEngine.Advertisements.ShowResult.Finished;
         iCloudManager.store.Clear();
     }
 

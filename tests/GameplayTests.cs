@@ -142,6 +142,10 @@ public class LevelTests : EngineTest
         follow.CameraChange();
         follow.CameraChange();
         Assert.Equal(0, follow.selectedCamera);
+        // Mended: without smooth rotation the camera looked at the target upside down.
+        follow.smoothRotation = false;
+        Frame();
+        Assert.True(camera.up.y > 0);
     }
 
     [Fact]
@@ -357,11 +361,17 @@ public class LevelTests : EngineTest
         Assert.Equal(2, GuiManager.marketindex);
     }
 
+    // Mended: a skipped video granted the tool as well.
     [Fact]
     public void AWatchedVideoRestoresTwentyFivePower()
     {
         GameManager game = StartLevel();
         Horse horse = Rest(game);
+        UnityEngine.Advertisements.Advertisement.answer = UnityEngine.Advertisements.ShowResult.Skipped;
+        Manager<GuiManager>().PlayVungleVideo();
+        Frame();
+        Assert.Equal(0, horse.Power);
+        UnityEngine.Advertisements.Advertisement.answer = UnityEngine.Advertisements.ShowResult.Finished;
         Manager<GuiManager>().PlayVungleVideo();
         Frame();
         Assert.Equal(25, horse.Power);
@@ -451,6 +461,9 @@ public class LevelTests : EngineTest
         Assert.Equal("02:30", Manager<TimerHorseWait>().GetTime());
         Frame();
         Assert.True(Manager<GuiManager>().panelHorseWait.activeSelf);
+        // Mended: a rest that then ran out left the saved waiting flag set.
+        Run(151);
+        Assert.False(SavedPlayer().HorseWaiting);
     }
 
     [Fact]
@@ -593,6 +606,13 @@ public class WorldTests : EngineTest
         Run(10);
         Assert.InRange((rider.position - dog.transform.position).magnitude, 4, 5);
         Assert.Equal(0, dog.GetComponent<Animator>().GetFloat("Speed"));
+        // Mended: once the rider had been over 30 units away, the dog never followed again.
+        rider.position = dog.transform.position + new Vector3(40, 0, 0);
+        Run(1);
+        Assert.Equal(0, dog.GetComponent<Animator>().GetFloat("Speed"));
+        rider.position = dog.transform.position + new Vector3(20, 0, 0);
+        Run(10);
+        Assert.InRange((rider.position - dog.transform.position).magnitude, 4, 5);
     }
 
     // Job 30: street lamps go on at night, flicker, stay so at dusk, and go off by day.

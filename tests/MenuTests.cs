@@ -37,6 +37,18 @@ public class StartUpTests : MenuTest
         Assert.Empty(EngineHost.Errors);
     }
 
+    // Mended: the 8 s fallback waited for an ad that was shown, so with none ever ready the
+    // game stayed on the first scene.
+    [Fact]
+    public void WithNoAdReadyTheSplashLoadsAfterEightSeconds()
+    {
+        Advertisement.noFill = true;
+        Load("Start");
+        Assert.Equal("Start", EngineHost.CurrentScene);
+        EngineHost.Run(8.1f);
+        Assert.Equal("_SplashScreen", EngineHost.CurrentScene);
+    }
+
     [Fact]
     public void WithoutAdsTheSplashLoadsAtOnce()
     {

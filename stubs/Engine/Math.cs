@@ -184,6 +184,7 @@ namespace UnityEngine
         public static float Max(float a, float b) { return Math.Max(a, b); }
         public static float Repeat(float t, float length) { return Clamp(t - (float)Math.Floor(t / length) * length, 0f, length); }
         public static int FloorToInt(float f) { return (int)Math.Floor(f); }
+        public static int RoundToInt(float f) { return (int)Math.Round(f); }
     }
 
     public struct Color

@@ -22,6 +22,9 @@ namespace UnityEngine.Advertisements
         // Internal, so that a test can start from a service that has not been set up.
         internal static bool initialised;
         internal static int adsShown;
+        // Set by a test only: a service with no ad to fill is never ready, and how a shown ad ends.
+        internal static bool noFill;
+        internal static ShowResult answer = ShowResult.Finished;
 
         // The service serves the mobile platforms only.
         public static bool isSupported
@@ -36,11 +39,11 @@ namespace UnityEngine.Advertisements
 
         public static bool isReady()
         {
-            return initialised;
+            return initialised && !noFill;
         }
 
         // Nothing is shown. An ad asked for before Initialize fails, as a service that is not
-        // ready would answer; otherwise the ad counts as watched to the end.
+        // ready would answer; otherwise it ends as answer says, watched to the end by default.
         public static void Show(string zone, ShowOptions options)
         {
             if (initialised)
@@ -49,7 +52,7 @@ namespace UnityEngine.Advertisements
             }
             if (options != null && options.resultCallback != null)
             {
-                options.resultCallback(initialised ? ShowResult.Finished : ShowResult.Failed);
+                options.resultCallback(initialised ? answer : ShowResult.Failed);
             }
         }
     }
