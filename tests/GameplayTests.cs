@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 using static UnityEngine.EngineHost;
@@ -367,11 +368,11 @@ public class LevelTests : EngineTest
     {
         GameManager game = StartLevel();
         Horse horse = Rest(game);
-        UnityEngine.Advertisements.Advertisement.answer = UnityEngine.Advertisements.ShowResult.Skipped;
+        Advertisement.answer = ShowResult.Skipped;
         Manager<GuiManager>().PlayVungleVideo();
         Frame();
         Assert.Equal(0, horse.Power);
-        UnityEngine.Advertisements.Advertisement.answer = UnityEngine.Advertisements.ShowResult.Finished;
+        Advertisement.answer = ShowResult.Finished;
         Manager<GuiManager>().PlayVungleVideo();
         Frame();
         Assert.Equal(25, horse.Power);

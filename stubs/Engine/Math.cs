@@ -123,7 +123,6 @@ namespace UnityEngine
             }
             return Normalize(q);
         }
-
         public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
 
         static Quaternion Normalize(Quaternion q)
