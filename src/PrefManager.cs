@@ -50,11 +50,11 @@ public class PrefManager : MonoBehaviour
 
             newPlayer.CompletedLevels.Add(1);
 
-            newPlayer.HorseLastPower.Add((float)100);
-            newPlayer.HorseLastPower.Add((float)100);
-            newPlayer.HorseLastPower.Add((float)100);
-            newPlayer.HorseLastPower.Add((float)100);
-            newPlayer.HorseLastPower.Add((float)100);
+            newPlayer.HorseLastPower.Add(100);
+            newPlayer.HorseLastPower.Add(100);
+            newPlayer.HorseLastPower.Add(100);
+            newPlayer.HorseLastPower.Add(100);
+            newPlayer.HorseLastPower.Add(100);
 
             SetPlayer(newPlayer);
             app = PlayerPrefs.GetString("player", String.Empty);

@@ -8,7 +8,7 @@ public class Yon : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        guiManager = guiManager = GameObject.FindGameObjectWithTag("Manager").GetComponent<GuiManager>();
+        guiManager = GameObject.FindGameObjectWithTag("Manager").GetComponent<GuiManager>();
 
 	}
 
