@@ -62,14 +62,14 @@ public class GameManager : MonoBehaviour
 
     void Start()
 	{
-		Instantiate();
+		FindManagers();
         audioManager.playBackgroundMusic(true);
 
 
 		GeneralSettings.SystemLanguageControl();
 	}
 
-	void Instantiate()
+	void FindManagers()
 	{
 		guiManager = GameObject.FindGameObjectWithTag("Manager").GetComponent<GuiManager>();
 		audioManager = GameObject.FindGameObjectWithTag("Manager").GetComponent<AudioManager>();
@@ -257,7 +257,7 @@ public class GameManager : MonoBehaviour
 	{
 		// Integer percentage of cargo delivered, rounded down. For example, 7 of 9 gives 700 / 9 =
 		// 77. A totalCargoCount of 0 throws a divide-by-zero error.
-		return System.Convert.ToInt32(selectedVagoon.cargoCount * 100 / selectedVagoon.totalCargoCount);
+		return selectedVagoon.cargoCount * 100 / selectedVagoon.totalCargoCount;
 	}
 	
 	private int CalculateCoinEarned()
@@ -391,7 +391,7 @@ public class GameManager : MonoBehaviour
         }
         else
         {
-            Instantiate();
+            FindManagers();
             Resume();
         }
 
