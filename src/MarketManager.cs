@@ -278,21 +278,21 @@ public class MarketManager : MonoBehaviour
         player = prefManager.GetPlayer();
         if (data.key.Contains("horse"))
         {
-            string str1 = data.key.Replace("horse", string.Empty);
+            string horseNumber = data.key.Replace("horse", string.Empty);
 
-            if (!player.PlayerHorses.Contains(Convert.ToInt32(str1)))
+            if (!player.PlayerHorses.Contains(Convert.ToInt32(horseNumber)))
             {
-                player.PlayerHorses.Add(Convert.ToInt32(str1));
+                player.PlayerHorses.Add(Convert.ToInt32(horseNumber));
             }
         }
 
         if (data.key.Contains("cart"))
         {
-            string str2 = data.key.Replace("cart", string.Empty);
+            string cartNumber = data.key.Replace("cart", string.Empty);
 
-            if (!player.PlayerCarts.Contains(Convert.ToInt32(str2)))
+            if (!player.PlayerCarts.Contains(Convert.ToInt32(cartNumber)))
             {
-                player.PlayerCarts.Add(Convert.ToInt32(str2));
+                player.PlayerCarts.Add(Convert.ToInt32(cartNumber));
             }
 
 
